@@ -208,7 +208,7 @@ public class CollectibleScript : MonoBehaviour
             {
                 coinModifier *= 2;
             }
-            GameManager.coinsBronzeThisGame += coinModifier;
+            GameManager.coinsSilverThisGame += coinModifier;
             GameManager.instance.ModifyCurrency(coinModifier);
         }
         if (collectibleType == "GoldCoin")
@@ -218,7 +218,7 @@ public class CollectibleScript : MonoBehaviour
             {
                 coinModifier *= 2;
             }
-            GameManager.coinsBronzeThisGame += coinModifier;
+            GameManager.coinsGoldThisGame += coinModifier;
             GameManager.instance.ModifyCurrency(coinModifier);
         }
         if (collectibleType == "XpCrystal")

@@ -990,7 +990,7 @@ public class CollectionManager : MonoBehaviour
             }
             else
             {
-                GameManager.instance.OpenPurchaseScreen("AccessorySlot");
+                GameManager.instance.OpenPurchaseScreen("ItemSlot");
             }
             UpdateItemSelection();
             GameManager.instance.UpdateCoinAndExperienceMultipliers();
@@ -1031,7 +1031,7 @@ public class CollectionManager : MonoBehaviour
             }
             else
             {
-                GameManager.instance.OpenPurchaseScreen("AccessorySlot");
+                GameManager.instance.OpenPurchaseScreen("ItemSlot");
             }
             UpdateItemSelection();
             GameManager.instance.UpdateCoinAndExperienceMultipliers();
@@ -1071,7 +1071,7 @@ public class CollectionManager : MonoBehaviour
             }
             else
             {
-                GameManager.instance.OpenPurchaseScreen("AccessorySlot");
+                GameManager.instance.OpenPurchaseScreen("ItemSlot");
             }
             UpdateItemSelection();
             GameManager.instance.UpdateCoinAndExperienceMultipliers();
@@ -1142,6 +1142,11 @@ public class CollectionManager : MonoBehaviour
         else if (!IsRequestedItemUnlocked(entryItemIndex))
         {
             AudioManager.instance.DoesntOwnSound();
+        }
+        else
+        {
+            highlightedItemIndex = entryItemIndex;
+            HighlightSelectedItem();
         }
     }
 
