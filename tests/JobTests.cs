@@ -113,7 +113,8 @@ public class JobTests
         Assert.Contains("sound: satisfySoundClip", Play.Output.ToString());
         Assert.Contains("sound: waveSwooshClip", Play.Output.ToString());
 
-        Play.Do("wait until PlayerScript.IsPlayerOnAudience", "swipe " + Play.Wrong(), "wait 1");
+        Play.Do("wait until PlayerScript.IsPlayerOnAudience");
+        Play.Do("swipe " + Play.Wrong(), "wait 1");
         Assert.Equal(0, GameManager.lives);
         Assert.False(GameManager.gameOn);
         Assert.True(game.endScreenDeathReasonWrongMove.activeSelf);
