@@ -394,6 +394,9 @@ public class JobTests
         Assert.Contains("Google Play: leaderboard Level 1", Play.Output.ToString());
         Play.Do("click GameManager.CloseEndScreen", "click GameManager.OpenGift");
         Assert.Contains("Google Play: leaderboard Skins " + game.GetUnlockedAmount("Skin"), Play.Output.ToString());
+        GooglePlayCrap.googlePlayInstance.HandleAchievements("Hiscore", 260);
+        Assert.Contains("Google Play: achievement Hiscore250 100 %", Play.Output.ToString());
+        Assert.DoesNotContain("Hiscore500", Play.Output.ToString());
     }
 
     [Fact]
