@@ -43,9 +43,9 @@ public static class Scene
         game.settingsMasterHolder = Ui("settingsMasterHolder", menu.transform, false);
         game.skinSelectionContentHolder = collection.skinContentHolder;
         environment.themeContentHolder = collection.themeContentHolder;
-        Element("Skin", collection.skinContentHolder.transform);
-        Element("Item", collection.itemContentHolder.transform);
-        Element("Theme", collection.themeContentHolder.transform);
+        Element("Skin", collection.skinContentHolder.transform, 2, 3, 3, 1, 1, 0, 0);
+        Element("Item", collection.itemContentHolder.transform, 0, 3, 3, 1, 0, 5);
+        Element("Theme", collection.themeContentHolder.transform, 0, 3, 3, 1, 0, 5, 0, 1);
         Transform store = collection.iapStoreContentHolder.transform;
         Ui("piggyBankStoreItem", store, true);
         Ui("tubersGuideStoreItem", store, true);
@@ -273,11 +273,10 @@ public static class Scene
         return names;
     }
 
-    // A skin, item or theme element with the children the scripts index, and its "new" badge
-    static void Element(string name, Transform holder)
+    // A skin, item or theme element with the children the scripts index (so many under each part), and its "new" badge
+    static void Element(string name, Transform holder, params int[] parts)
     {
         GameObject element = Ui(name, holder, true, typeof(Animator), typeof(UiElementScript));
-        int[] parts = { 2, 3, 3, 1, 1, 5, 0, 1 };
         for (int i = 0; i < parts.Length; i++)
         {
             GameObject part = Ui(name + "Part" + i, element.transform, true, typeof(Image), typeof(Text));

@@ -15,11 +15,6 @@ namespace UnityEngine
         {
             return Host.Clone(original, parent);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class GameObject : Object
@@ -112,11 +107,6 @@ namespace UnityEngine
             get { return owner.transform; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-        }
-
         public T GetComponent<T>() where T : Component
         {
             return owner.GetComponent<T>();
@@ -189,7 +179,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public void SetParent(Transform newParent)
