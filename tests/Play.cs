@@ -132,9 +132,4 @@ public static class Play
     {
         o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
     }
-
-    public static bool Active(string path)
-    {
-        return Commands.Find(path).activeInHierarchy;
-    }
 }

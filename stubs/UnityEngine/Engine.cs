@@ -59,7 +59,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        [NonSerialized] public readonly List<string> triggers = new List<string>();
+        [NonSerialized] readonly List<string> triggers = new List<string>();
 
         public void SetInteger(string name, int value) { integers[name] = value; }
         public int GetInteger(string name) { return integers.TryGetValue(name, out int value) ? value : 0; }
