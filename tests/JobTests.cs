@@ -302,7 +302,7 @@ public class JobTests
         Assert.Equal("2x", game.topBarCoinMultiplierText.text);
         Assert.True(CollectionManager.instance.piggyBankPurchaseButtonOwnderHolder.activeSelf);
 
-        Play.Do("click Purchases.RestorePurchases");
+        Play.Do("click Purchases.ClickRestoreFromSettings");
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = LinuxPlayer", Play.Output.ToString());
     }
 
@@ -402,10 +402,14 @@ public class JobTests
     [Fact]
     public void RunsAndAdsSendAnalyticsEventsAndCountStatistics()
     {
-        Play.Start();
+        // seed 1: the third end screen rolls its occasional ad
+        Play.Start(seed: 1);
         Play.Do("click GameManager.StartGame", "wait 5", "click GameManager.CloseEndScreen", "click GameManager.StartGame", "wait 5");
         Assert.Equal(2, PlayerPrefs.GetInt("StatGamesPlayed"));
         Assert.Contains("analytics: Games Game=1", Play.Output.ToString());
+        Assert.DoesNotContain("NormalAd", Play.Output.ToString());
+        Play.Do("click GameManager.CloseEndScreen", "click GameManager.StartGame", "wait 5");
+        Assert.Contains("ad: shown" + System.Environment.NewLine + "analytics: NormalAd Normal=1", Play.Output.ToString());
         Play.Do("click GameManager.CloseEndScreen", "click GameManager.OpenShowAd DoubleXp", "click GameManager.WatchAnAdForX");
         Assert.Contains("analytics: RewardedAdvert DoubleXp=1", Play.Output.ToString());
     }

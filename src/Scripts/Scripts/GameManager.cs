@@ -1664,6 +1664,7 @@ public class GameManager : MonoBehaviour
             {
                 gamesSinceAd = 0;
                 Advertisement.Show();
+                DataManager.instance.WatchedUnwantedAd();
             }
         }
 

@@ -537,6 +537,7 @@ namespace CompleteProject
 
 		public void ClickRestoreFromSettings()
 		{
+			RestorePurchases();
 		}
 
 		//  --- IStoreListener                ---
