@@ -164,18 +164,19 @@ public class JobTests
         game.ModifyExperience(game.levelRequirements[9]);
         Assert.Equal(9, GameManager.playerLevel);
         Assert.Contains("Heart2", game.unlockedRewardsList);
-        Assert.Equal(new[] { "Level9", "Accessory4", "Heart2" }, game.unlockedRewardsList);
+        Assert.Equal(new[] { "Level1", "Accessory0", "Level2", "Level3", "Accessory1", "Level4", "Level5", "Accessory2", "Level6", "Level7", "Accessory3",
+            "Level8", "Level9", "Accessory4", "Heart2" }, game.unlockedRewardsList);
         int coins = PlayerPrefs.GetInt(DataManager.RSm);
 
         Play.Do("click GameManager.CloseEndScreen");
         Assert.True(game.rewardScreen.activeSelf);
         Assert.True(game.itemsNewNotificationHolder.activeSelf);
-        Assert.Equal("LEVEL 10", game.rewardScreenLevelUpLevelText.text);
+        Assert.Equal("LEVEL 2", game.rewardScreenLevelUpLevelText.text);
         while (game.rewardScreen.activeSelf)
         {
             Play.Do("click GameManager.ShowNextReward");
         }
-        Assert.Equal(coins + 50, PlayerPrefs.GetInt(DataManager.RSm));
+        Assert.Equal(coins + 270, PlayerPrefs.GetInt(DataManager.RSm));
         Assert.True(game.askRateScreen.activeSelf);
         Play.Do("click GameManager.RateGame");
         Assert.Contains("open: market://details?id=com.example.tuberrunner", Play.Output.ToString());
@@ -243,6 +244,11 @@ public class JobTests
         Play.Do("click Purchases.PurchaseSkin from skinContentHolder/5/4/0");
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'tuberrunnerskinfive', PurchaseFailureReason: PaymentDeclined", Play.Output.ToString());
         Assert.False(CollectionManager.instance.OwnsRequestedSkin(5));
+
+        // A tuber numbered 30 (a build with more skins) is sold by the store too
+        Object.Instantiate(game.skinSelectionContentHolder.transform.GetChild(5).gameObject, game.skinSelectionContentHolder.transform);
+        Play.Do("click Purchases.PurchaseSkin from skinContentHolder/30/4/0");
+        Assert.Contains("Product: 'tuberrunnerskinthirty', PurchaseFailureReason: PaymentDeclined", Play.Output.ToString());
     }
 
     [Fact]

@@ -21,9 +21,9 @@ public class RuleTests
         game.ModifyExperience(game.levelRequirements[9]);
         Assert.DoesNotContain("Heart2", game.unlockedRewardsList);
         game.ModifyExperience(game.levelRequirements[19] - game.experience);
-        Assert.Equal(new[] { "Level9", "Accessory4", "Level19", "Accessory9", "ItemSlot2" }, game.unlockedRewardsList);
+        Assert.Equal(new[] { "Level18", "Level19", "Accessory9", "ItemSlot2" }, game.unlockedRewardsList.GetRange(26, 4));
         Assert.True(game.extraGuideMenuNewItemSlot.activeSelf);
-        Assert.Equal(2, GameManager.newItemsToNotify);
+        Assert.Equal(10, GameManager.newItemsToNotify);
     }
 
     [Fact]

@@ -3009,7 +3009,9 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if (playerLevel > PlayerPrefs.GetInt("PlayerLevel"))
+        //Rewards for each level reached, also the ones skipped over at once
+        int reachedLevel = playerLevel;
+        for (playerLevel = PlayerPrefs.GetInt("PlayerLevel") + 1; playerLevel <= reachedLevel; playerLevel++)
         {
             PlayerPrefs.SetInt("PlayerLevel", playerLevel);
             string nStringtoAdd = "Level" + playerLevel.ToString();
@@ -3052,6 +3054,7 @@ public class GameManager : MonoBehaviour
                 unlockedRewardsList.Add("ItemSlot4");
             }
         }
+        playerLevel = reachedLevel;
 
         if (finalLevel < 10)
         {

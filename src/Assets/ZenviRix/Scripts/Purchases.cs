@@ -454,6 +454,16 @@ namespace CompleteProject
 			builder.AddProduct(skin27purchaseString, ProductType.NonConsumable);
 			builder.AddProduct(skin28purchaseString, ProductType.NonConsumable);
 			builder.AddProduct(skin29purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin30purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin31purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin32purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin33purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin34purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin35purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin36purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin37purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin38purchaseString, ProductType.NonConsumable);
+			builder.AddProduct(skin39purchaseString, ProductType.NonConsumable);
 
 			// Initialize UnityPurchasing.
 			UnityPurchasing.Initialize(this, builder);
