@@ -594,51 +594,51 @@ public class GameManager : MonoBehaviour
         //Audience
         instance = this;
 
-        int amount2 = 0;
-        int currentAmount2 = audienceHolder.transform.childCount;
-        foreach (Transform skinObjectTransform in audienceHolder.transform)
+        int audienceAmount = 0;
+        int currentAudienceAmount = audienceHolder.transform.childCount;
+        foreach (Transform audienceObjectTransform in audienceHolder.transform)
         {
-            amount2++;
-            Instantiate(skinObjectTransform.gameObject, audienceHolder.transform);
-            if (amount2 > (currentAmount2 * 8))
+            audienceAmount++;
+            Instantiate(audienceObjectTransform.gameObject, audienceHolder.transform);
+            if (audienceAmount > (currentAudienceAmount * 8))
             {
                 break;
             }
         }
 
         //Background
-        int amount4 = 0;
-        int currentAmount4 = backgroundPiecesHolder.transform.childCount;
-        foreach (Transform skinObjectTransform in backgroundPiecesHolder.transform)
+        int backgroundAmount = 0;
+        int currentBackgroundAmount = backgroundPiecesHolder.transform.childCount;
+        foreach (Transform backgroundPieceTransform in backgroundPiecesHolder.transform)
         {
-            amount4++;
-            Instantiate(skinObjectTransform.gameObject, backgroundPiecesHolder.transform);
-            if (amount4 > (currentAmount4 * 8))
+            backgroundAmount++;
+            Instantiate(backgroundPieceTransform.gameObject, backgroundPiecesHolder.transform);
+            if (backgroundAmount > (currentBackgroundAmount * 8))
             {
                 break;
             }
         }
 
         //Currency
-        int amount6 = 0;
-        int currentAmount6 = collectibleHolder.transform.childCount;
-        foreach (Transform skinObjectTransform in collectibleHolder.transform)
+        int collectibleAmount = 0;
+        int currentCollectibleAmount = collectibleHolder.transform.childCount;
+        foreach (Transform collectibleObjectTransform in collectibleHolder.transform)
         {
-            amount6++;
-            Instantiate(skinObjectTransform.gameObject, collectibleHolder.transform);
-            if (amount6 > (currentAmount6 * 3))
+            collectibleAmount++;
+            Instantiate(collectibleObjectTransform.gameObject, collectibleHolder.transform);
+            if (collectibleAmount > (currentCollectibleAmount * 3))
             {
                 break;
             }
         }
         //Fences
-        int amount5 = 0;
-        int currentAmount5 = fencePiecesHolder.transform.childCount;
-        foreach (Transform skinObjectTransform in fencePiecesHolder.transform)
+        int fenceAmount = 0;
+        int currentFenceAmount = fencePiecesHolder.transform.childCount;
+        foreach (Transform fencePieceTransform in fencePiecesHolder.transform)
         {
-            amount5++;
-            Instantiate(skinObjectTransform.gameObject, fencePiecesHolder.transform);
-            if (amount5 > (currentAmount5 * 3))
+            fenceAmount++;
+            Instantiate(fencePieceTransform.gameObject, fencePiecesHolder.transform);
+            if (fenceAmount > (currentFenceAmount * 3))
             {
                 break;
             }
@@ -979,7 +979,7 @@ public class GameManager : MonoBehaviour
             float bonusSectionEndFloat = 0;
 
             //From 250 all the way to 2500
-            bonusSectionStartFloat = UnityEngine.Random.Range(250, 2500);
+            bonusSectionStartFloat = UnityEngine.Random.Range(EnvironmentManager.bronzeBonusCoordRequirement, 2500);
             if(bonusSectionStartFloat % 5 != 0)
             {
                 for(int i=0; i<100; i++)
@@ -1036,12 +1036,12 @@ public class GameManager : MonoBehaviour
 
         currentFenceXcoordinate = 2.5f;
         lastFenceObject = fencePiecesHolder.transform.GetChild(0).gameObject;
-        foreach (Transform backgroundPieceTransform in fencePiecesHolder.transform)
+        foreach (Transform fencePieceTransform in fencePiecesHolder.transform)
         {
             currentFenceXcoordinate += 5f;
-            backgroundPieceTransform.transform.localPosition = new Vector2(currentFenceXcoordinate, 0);
-            backgroundPieceTransform.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = EnvironmentManager.instance.requestThemeSprite(backgroundPieceTransform.gameObject, "Pole");
-            backgroundPieceTransform.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = EnvironmentManager.instance.requestThemeSprite(backgroundPieceTransform.gameObject, "Rope");
+            fencePieceTransform.transform.localPosition = new Vector2(currentFenceXcoordinate, 0);
+            fencePieceTransform.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = EnvironmentManager.instance.requestThemeSprite(fencePieceTransform.gameObject, "Pole");
+            fencePieceTransform.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = EnvironmentManager.instance.requestThemeSprite(fencePieceTransform.gameObject, "Rope");
         }
 
         currentBackgroundWallXcoordinate = 2.5f;
@@ -1079,9 +1079,9 @@ public class GameManager : MonoBehaviour
 
         currentAudienceGameObject = null;
         currentAudienceXcoordinate = 0;
-        foreach (Transform skinObjectTransform in audienceHolder.transform)
+        foreach (Transform audienceObjectTransform in audienceHolder.transform)
         {
-            skinObjectTransform.gameObject.GetComponent<AudienceScript>().ResetAudience();
+            audienceObjectTransform.gameObject.GetComponent<AudienceScript>().ResetAudience();
         }
 
         slowIsOn = false;
@@ -2253,14 +2253,14 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public int RequestGestureForAudience(float level)
+    public int RequestGestureForAudience(float distance)
     {
         int newGesture = 0;
 
         availableGestures.Clear();
         foreach (int skill in allGestures)
         {
-            if (level >= gestureRequirements[allGestures.IndexOf(skill)])
+            if (distance >= gestureRequirements[allGestures.IndexOf(skill)])
             {
                 availableGestures.Add(skill);
             }
@@ -2824,8 +2824,8 @@ public class GameManager : MonoBehaviour
 
     public void OpenGift()
     {
-        int secondHandicap = 100;
-        if (currency >= secondHandicap && giftOpeningAnimator.GetInteger("State") == 0)
+        int giftPrice = 100;
+        if (currency >= giftPrice && giftOpeningAnimator.GetInteger("State") == 0)
         {
             string skinString = PlayerPrefs.GetString("SkinOwnage");
             alreadyOwnedCommonSkinIndexes = new List<int>();
@@ -2840,7 +2840,7 @@ public class GameManager : MonoBehaviour
                 }
             }
 
-            ModifyCurrency(-secondHandicap);
+            ModifyCurrency(-giftPrice);
             AudioManager.instance.PurchaseWithCoinsSound();
             AudioManager.instance.GifttOpeningSounds();
 

@@ -139,45 +139,45 @@ public class CollectionManager : MonoBehaviour
         instance = this;
 
         //Duplicate the item contents to create the looping scroll rect
-        var counter1 = 0;
-        var counterMax1 = itemContentHolder.transform.childCount;
-        var counter2 = itemSprites.Count - 2;
+        var itemCopyCount = 0;
+        var itemTemplateCount = itemContentHolder.transform.childCount;
+        var itemCopiesPerTemplate = itemSprites.Count - 2;
         foreach (Transform child in itemContentHolder.transform)
         {
-            counter1++;
+            itemCopyCount++;
             Instantiate(child.gameObject, itemContentHolder.transform);
-            if (counter1 > counterMax1 * counter2)
+            if (itemCopyCount > itemTemplateCount * itemCopiesPerTemplate)
             {
                 break;
             }
         }
 
-        var counterr = 0;
-        var counterMaxx = themeContentHolder.transform.childCount;
-        var counterr2 = 8;
+        var themeCopyCount = 0;
+        var themeTemplateCount = themeContentHolder.transform.childCount;
+        var themeCopiesPerTemplate = 8;
         foreach (Transform child in themeContentHolder.transform)
         {
-            counterr++;
+            themeCopyCount++;
             Instantiate(child.gameObject, themeContentHolder.transform);
-            if (counterr > counterMaxx * counterr2)
+            if (themeCopyCount > themeTemplateCount * themeCopiesPerTemplate)
             {
                 break;
             }
         }
 
         //Make a list of all common and rare skin indexes
-        var counter3 = 0;
+        var skinIndex = 0;
         foreach (var rarity in skinRarities)
         {
             if (rarity == 0)
             {
-                commonIndexes.Add(counter3);
+                commonIndexes.Add(skinIndex);
             }
             if (rarity == 1)
             {
-                rareIndexes.Add(counter3);
+                rareIndexes.Add(skinIndex);
             }
-            counter3++;
+            skinIndex++;
         }
     }
 
@@ -289,10 +289,10 @@ public class CollectionManager : MonoBehaviour
     //Updates only the skin prices, at the end of the frame.
     public void UpdateOnlySkinPrices()
     {
-        StartCoroutine(KaiToimii());
+        StartCoroutine(UpdateOnlySkinPricesAtEndOfFrame());
     }
 
-    IEnumerator KaiToimii()
+    IEnumerator UpdateOnlySkinPricesAtEndOfFrame()
     {
         yield return new WaitForEndOfFrame();
         UpdateOnlySkinPrices2();
@@ -306,13 +306,13 @@ public class CollectionManager : MonoBehaviour
 
             if (GameManager.iapPriceSkin > 0.1f)
             {
-                float temp1 = GameManager.iapPriceSkin;
+                float skinPrice = GameManager.iapPriceSkin;
                 if (skinRarities[counter] != 0)
                 {
-                    temp1 = GameManager.iapPriceRareSkin;
+                    skinPrice = GameManager.iapPriceRareSkin;
                 }
 
-                child.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = temp1 + string.Empty;
+                child.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = skinPrice + string.Empty;
             }
             else
             {
@@ -387,13 +387,13 @@ public class CollectionManager : MonoBehaviour
                 child.GetChild(4).gameObject.SetActive(true);
                 if (GameManager.iapPriceSkin > 0.1f)
                 {
-                    float temp1 = GameManager.iapPriceSkin;
+                    float skinPrice = GameManager.iapPriceSkin;
                     if (rarity != 0)
                     {
-                        temp1 = GameManager.iapPriceRareSkin;
+                        skinPrice = GameManager.iapPriceRareSkin;
                     }
 
-                    child.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = temp1 + string.Empty;
+                    child.GetChild(4).GetChild(0).GetChild(0).GetComponent<Text>().text = skinPrice + string.Empty;
                 }
                 else
                 {
