@@ -223,7 +223,7 @@ public class CollectibleScript : MonoBehaviour
         }
         if (collectibleType == "XpCrystal")
         {
-            float modifiedAmount = (float)50;
+            float modifiedAmount = 50f;
             modifiedAmount *= GameManager.instance.GetCurrentExperienceBonus();
             GameManager.xpGemsThisGame += (int)modifiedAmount;
             GameManager.instance.ModifyExperience((int)modifiedAmount);
@@ -231,7 +231,7 @@ public class CollectibleScript : MonoBehaviour
         }
         if (collectibleType == "XpCrystalPurple")
         {
-            float modifiedAmount = (float)250;
+            float modifiedAmount = 250f;
             modifiedAmount *= GameManager.instance.GetCurrentExperienceBonus();
             GameManager.xpGemsThisGame += (int)modifiedAmount;
             GameManager.instance.ModifyExperience((int)modifiedAmount);
@@ -239,7 +239,7 @@ public class CollectibleScript : MonoBehaviour
         }
         if (collectibleType == "XpCrystalWhite")
         {
-            float modifiedAmount = (float)500;
+            float modifiedAmount = 500f;
             modifiedAmount *= GameManager.instance.GetCurrentExperienceBonus();
             GameManager.xpGemsThisGame += (int)modifiedAmount;
             GameManager.instance.ModifyExperience((int)modifiedAmount);

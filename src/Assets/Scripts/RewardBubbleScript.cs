@@ -24,7 +24,7 @@ public class RewardBubbleScript : MonoBehaviour
         rewardType = type;
         rewardAmount = amount;
         rewardAmountText.text = amount + "";
-        if (rewardAmountText.text.ToString().Length > 3)
+        if (rewardAmountText.text.Length > 3)
         {
             rewardAmountText.fontSize = 50;
         }

@@ -692,7 +692,7 @@ public class GameManager : MonoBehaviour
 
     private void FixCameraToScreenSize()
     {
-        float currentOrthograhpicSize = 5.89f * ((float)Screen.height / (float)Screen.width);
+        float currentOrthograhpicSize = 5.89f * ((float)Screen.height / Screen.width);
         Camera.main.orthographicSize = currentOrthograhpicSize;
     }
 
@@ -1407,12 +1407,11 @@ public class GameManager : MonoBehaviour
             playersHiscorePole.SetActive(true);
 
             //Unlocking themes
-            int finalDistanceInt = finalDistance;
-            int currentHiscore2 = PlayerPrefs.GetInt(DataManager.RSh);
+            int currentHiscore = PlayerPrefs.GetInt(DataManager.RSh);
 
             foreach (int themeRequirement in EnvironmentManager.instance.themeLevelRequirements)
             {
-                if (themeRequirement > currentHiscore2 && themeRequirement <= finalDistanceInt)
+                if (themeRequirement > currentHiscore && themeRequirement <= finalDistance)
                 {
                     string stringToAdd = "Theme";
                     stringToAdd += EnvironmentManager.instance.themeLevelRequirements.IndexOf(themeRequirement).ToString();
@@ -2398,7 +2397,7 @@ public class GameManager : MonoBehaviour
 
     public void UpdateCurrencyText(int amount, bool makeSound, bool delayed)
     {
-        string oldText = currencyText.text.ToString();
+        string oldText = currencyText.text;
         string newText = amount.ToString();
 
         if (delayed)
@@ -2440,7 +2439,7 @@ public class GameManager : MonoBehaviour
 
     public void UpdateCurrenncyTextSize()
     {
-        if (currencyText.text.ToString().Length > 4)
+        if (currencyText.text.Length > 4)
         {
             currencyText.fontSize = 30;
         }
@@ -3064,7 +3063,7 @@ public class GameManager : MonoBehaviour
         playerLevelText.text = Translator.instance.Level() + " " + textEnd;
 
         experienceAmount.text = experience + "/" + levelRequirements[finalLevel];
-        experienceBar.rectTransform.localScale = new Vector2(((float)experience - (float)levelRequirements[finalLevel-1]) / ((float)levelRequirements[finalLevel] - (float)levelRequirements[finalLevel-1]), 1f);
+        experienceBar.rectTransform.localScale = new Vector2(((float)experience - levelRequirements[finalLevel-1]) / ((float)levelRequirements[finalLevel] - levelRequirements[finalLevel-1]), 1f);
     }
 
     public void UpdateCoinAndExperienceMultipliers()
@@ -3076,7 +3075,7 @@ public class GameManager : MonoBehaviour
             coinMultiplier += 1f;
         }
 
-        string oldXpText = topBarXpMultiplierText.text.ToString();
+        string oldXpText = topBarXpMultiplierText.text;
         if(xpMultiplier > 1)
         {
             topBarXpIconImage.sprite = multipliedXpIconSprite;
@@ -3088,7 +3087,7 @@ public class GameManager : MonoBehaviour
             topBarXpMultiplierText.text = string.Empty;
         }
 
-        if(oldXpText != topBarXpMultiplierText.text.ToString())
+        if(oldXpText != topBarXpMultiplierText.text)
         {
             topBarXpIconImage.GetComponent<Animator>().SetTrigger("Spin");
         }
@@ -3261,7 +3260,7 @@ public class GameManager : MonoBehaviour
 
         if (spawn)
         {
-            CollectionManager.instance.skinScrollRect.horizontalNormalizedPosition = (float)CollectionManager.selectedSkinIndex / (float)CollectionManager.instance.skinContentHolder.transform.childCount;
+            CollectionManager.instance.skinScrollRect.horizontalNormalizedPosition = (float)CollectionManager.selectedSkinIndex / CollectionManager.instance.skinContentHolder.transform.childCount;
             CollectionManager.highlightedSkinIndex = CollectionManager.selectedSkinIndex;
         }
         CollectionManager.instance.HighlightSelectedSkin(spawn);
@@ -3340,7 +3339,7 @@ public class GameManager : MonoBehaviour
         {
             //Opening the moving mant (no jump)
             firstTimeOpeningThemeThisSession = false;
-            CollectionManager.instance.themeScrollRect.horizontalNormalizedPosition = (float)EnvironmentManager.selectedThemeInt / (float)CollectionManager.instance.themeContentHolder.transform.childCount;
+            CollectionManager.instance.themeScrollRect.horizontalNormalizedPosition = (float)EnvironmentManager.selectedThemeInt / CollectionManager.instance.themeContentHolder.transform.childCount;
             CollectionManager.highlightedThemeIndex = EnvironmentManager.selectedThemeInt;
             CollectionManager.instance.HighlightSelectedTheme(true);
         }

@@ -67,59 +67,48 @@ namespace CompleteProject
 		{
 			if (GameManager.iapPriceSkin < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(skin1purchaseString).metadata.localizedPrice;
-				GameManager.iapPriceSkin = priceString;
+				GameManager.iapPriceSkin = (float)m_StoreController.products.WithID(skin1purchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceRareSkin < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(skin24purchaseString).metadata.localizedPrice;
-				GameManager.iapPriceRareSkin = priceString;
+				GameManager.iapPriceRareSkin = (float)m_StoreController.products.WithID(skin24purchaseString).metadata.localizedPrice;
 			}
 
 			if (GameManager.iapPricePiggyBank < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(piggyBankPurchaseString).metadata.localizedPrice;
-				GameManager.iapPricePiggyBank = priceString;
+				GameManager.iapPricePiggyBank = (float)m_StoreController.products.WithID(piggyBankPurchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceTubersGuide < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(tubersGuidePurchaseString).metadata.localizedPrice;
-				GameManager.iapPriceTubersGuide = priceString;
+				GameManager.iapPriceTubersGuide = (float)m_StoreController.products.WithID(tubersGuidePurchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceItemSlot2 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(itemSlot2purchaseString).metadata.localizedPrice;
-				GameManager.iapPriceItemSlot2 = priceString;
+				GameManager.iapPriceItemSlot2 = (float)m_StoreController.products.WithID(itemSlot2purchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceItemSlot3 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(itemSlot3purchaseString).metadata.localizedPrice;
-				GameManager.iapPriceItemSlot3 = priceString;
+				GameManager.iapPriceItemSlot3 = (float)m_StoreController.products.WithID(itemSlot3purchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceItemSlot4 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(itemSlot4purchaseString).metadata.localizedPrice;
-				GameManager.iapPriceItemSlot4 = priceString;
+				GameManager.iapPriceItemSlot4 = (float)m_StoreController.products.WithID(itemSlot4purchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceHeart2 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(heart2PurchaseString).metadata.localizedPrice;
-				GameManager.iapPriceHeart2 = priceString;
+				GameManager.iapPriceHeart2 = (float)m_StoreController.products.WithID(heart2PurchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceHeart3 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(heart3PurchaseString).metadata.localizedPrice;
-				GameManager.iapPriceHeart3 = priceString;
+				GameManager.iapPriceHeart3 = (float)m_StoreController.products.WithID(heart3PurchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceHeart4 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(heart4PurchaseString).metadata.localizedPrice;
-				GameManager.iapPriceHeart4 = priceString;
+				GameManager.iapPriceHeart4 = (float)m_StoreController.products.WithID(heart4PurchaseString).metadata.localizedPrice;
 			}
 			if (GameManager.iapPriceHeart5 < .1f)
 			{
-				float priceString = (float)m_StoreController.products.WithID(heart5PurchaseString).metadata.localizedPrice;
-				GameManager.iapPriceHeart5 = priceString;
+				GameManager.iapPriceHeart5 = (float)m_StoreController.products.WithID(heart5PurchaseString).metadata.localizedPrice;
 			}
 			CollectionManager.instance.UpdateOnlySkinPrices();
 		}
