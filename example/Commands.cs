@@ -55,7 +55,7 @@ public static class Commands
                 Frame();
                 break;
             case "wait":
-                for (int i = 0; words[1] == "until" ? i < 3600 && !Check(words[2]) : i < Math.Round(float.Parse(words[1]) * 60); i++)
+                for (int i = 0; words[1] == "until" ? i < 3600 && !Check(words[2]) : i < Math.Round(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) * 60); i++)
                 {
                     Frame();
                 }
@@ -95,7 +95,7 @@ public static class Commands
             }
         }
         MethodInfo method = type.GetMethod(target[1]);
-        object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType) };
+        object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
         try
         {
             method.Invoke(Component(type, on), args);

@@ -1,6 +1,8 @@
 // One test a job of DESIGN.md, through the scene the example builds, played with its commands.
+using System.Globalization;
 using CompleteProject;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -187,7 +189,10 @@ public class JobTests
     {
         string save = Play.NewSave();
         Play.Start(save);
-        Play.Do("wait 10", "click GameManager.ShowChestScreen", "click GameManager.CloseChestScreen");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Play.Do("wait 9.5", "click GameManager.ShowChestScreen", "click GameManager.CloseChestScreen");
+        CultureInfo.CurrentCulture = culture;
         float left = PlayerPrefs.GetFloat("ChestTimer");
         Assert.InRange(left, 289, 291);
 
@@ -208,6 +213,10 @@ public class JobTests
         int coins = GameManager.chestCollectedCoinsAmount;
         Assert.True(coins >= 50);
         int before = PlayerPrefs.GetInt(DataManager.RSm);
+        Advertisement.result = ShowResult.Skipped;
+        Play.Do("click GameManager.ClickShowAdToTripleReward");
+        Advertisement.result = ShowResult.Finished;
+        Assert.True(game.chestTripleHasntTripledYet.activeSelf);
         Play.Do("click GameManager.ClickShowAdToTripleReward");
         Assert.Equal(before + 2 * coins, PlayerPrefs.GetInt(DataManager.RSm));
         Assert.Equal(3 * coins + "", game.chestOpeningCollectedCoinsText.text);
@@ -244,6 +253,13 @@ public class JobTests
         Play.Do("click Purchases.PurchaseSkin from skinContentHolder/5/4/0");
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'tuberrunnerskinfive', PurchaseFailureReason: PaymentDeclined", Play.Output.ToString());
         Assert.False(CollectionManager.instance.OwnsRequestedSkin(5));
+        // Only a buy that a button started sounds, not a declined one's later delivery nor a restored one
+        Purchases store = Commands.Find("Purchases").GetComponent<Purchases>();
+        store.ProcessPurchase(new PurchaseEventArgs(new Product(Purchases.skin5purchaseString)));
+        Play.Set(store, "purchasingSkinFromButton", true);
+        store.ProcessPurchase(new PurchaseEventArgs(new Product(Purchases.skin6purchaseString)));
+        store.ProcessPurchase(new PurchaseEventArgs(new Product(Purchases.skin7purchaseString)));
+        Assert.Equal(2, Play.Output.ToString().Split("sound: purchaseClip").Length);
 
         // A tuber numbered 30 (a build with more skins) is sold by the store too
         Object.Instantiate(game.skinSelectionContentHolder.transform.GetChild(5).gameObject, game.skinSelectionContentHolder.transform);
@@ -321,7 +337,9 @@ public class JobTests
         Assert.True(game.doubleXpHolder.activeSelf);
         Assert.False(game.showAdScreen.activeSelf);
         Assert.Equal(300, PlayerPrefs.GetFloat("DoubleXpTimer"));
-        Play.Do("click GameManager.StartGame", "wait 2");
+        Play.Do("click GameManager.StartGame", "wait 0.4");
+        Assert.Equal("04:59", game.doubleXpTimerText.text);
+        Play.Do("wait 1.6");
         Assert.Equal("04:58", game.doubleXpTimerText.text);
 
         Play.Do("wait 8", "click GameManager.CloseEndScreen", "click GameManager.OpenShowAd Coins", "click GameManager.WatchAnAdForX");

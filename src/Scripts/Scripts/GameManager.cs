@@ -2001,7 +2001,7 @@ public class GameManager : MonoBehaviour
                 doubleXpTimer -= 1 * Time.deltaTime;
             }
             float minutes = Mathf.Floor(doubleXpTimer / 60);
-            float seconds = Mathf.RoundToInt(doubleXpTimer % 60);
+            float seconds = Mathf.Floor(doubleXpTimer % 60);
             string minutesString = string.Empty;
             string secondsString = string.Empty;
 
@@ -2039,7 +2039,7 @@ public class GameManager : MonoBehaviour
             }
 
             float minutes = Mathf.Floor(chestTimer / 60);
-            float seconds = Mathf.RoundToInt(chestTimer % 60);
+            float seconds = Mathf.Floor(chestTimer % 60);
             string minutesString = string.Empty;
             string secondsString = string.Empty;
 
@@ -4271,8 +4271,6 @@ public class GameManager : MonoBehaviour
         {
             if(chestTripleHasntTripledYet.activeSelf)
             {
-                ResetTripleUiElements("Tripled");
-
                 adCheatPreventerIsOn = true;
 
                 ShowOptions options = new ShowOptions();
@@ -4288,6 +4286,7 @@ public class GameManager : MonoBehaviour
         if (result == ShowResult.Finished)
         {
             Debug.Log("Video completed - Offer a reward to the player");
+            ResetTripleUiElements("Tripled");
 
             int coinsToAdd = chestCollectedCoinsAmount * 2;
             int xpToAdd = chestCollectecXpAmount * 2;

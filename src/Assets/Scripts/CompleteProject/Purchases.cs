@@ -296,6 +296,7 @@ namespace CompleteProject
 					AudioManager.instance.PurchaseSound();
 				}
 			}
+			purchasingSkinFromButton = false;
 			
 			
 		}
@@ -936,6 +937,7 @@ namespace CompleteProject
 			// this reason with the user to guide their troubleshooting actions.
 			Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
 				product.definition.storeSpecificId, failureReason));
+			purchasingSkinFromButton = false;
 		}
 	}
 }
